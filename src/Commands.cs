@@ -19,7 +19,7 @@ namespace AddContours
     /// Command class for the "xx" command: lists the drawing's TIN surfaces, reads one typed name,
     /// then adds selected lightweight polylines to that surface as contours.
     /// </summary>
-    class Commands
+    public class Commands
     {
         [CommandMethod("xx")]
         public void Start()
