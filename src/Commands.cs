@@ -50,8 +50,13 @@ namespace AddContours
             using (Transaction tr = doc.TransactionManager.StartTransaction())
             {
                 // This yields null when no TIN surface has the typed name exactly, and the case
-                // must match; the null is only met inside the try below.
+                // must match; the command then says so and ends.
                 TinSurface surface = Surface.GetSurfaceObject(surfacename);
+                if (surface == null)
+                {
+                    ed.WriteMessage("Surface " + surfacename + " not found!");
+                    return;
+                }
                 ObjectIdCollection polylines = Selection.Sset2dPolyline();
                 SurfaceOperationAddContour contouroption = null;
                 SurfaceMinimizeFlatAreaOptions flatareaOptions = new SurfaceMinimizeFlatAreaOptions(true, true, true, true);
@@ -64,7 +69,7 @@ namespace AddContours
                     surface.MinimizeFlatAreas(flatareaOptions);
                     surface.Rebuild();
                 }
-                catch (System.Exception) { }
+                catch (System.Exception ex) { ed.WriteMessage("Contours not added: " + ex.Message); }
                 tr.Commit();
             }
         }

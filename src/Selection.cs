@@ -25,8 +25,9 @@ namespace AddContours
             ObjectIdCollection objIds = null;
 
             // The old-style POLYLINE type also covers 2D polylines and meshes, so the group 70
-            // flag value 8 narrows the pick to 3D polylines; the filter pairs combine with AND.
-            TypedValue[] filterlist = new TypedValue[2] { new TypedValue((int)DxfCode.Start, "POLYLINE"),
+            // flag bit 8, closed or not, narrows the pick to 3D polylines; the pairs combine with AND.
+            TypedValue[] filterlist = new TypedValue[3] { new TypedValue((int)DxfCode.Start, "POLYLINE"),
+                                                                      new TypedValue((int)DxfCode.Operator, "&"),
                                                                       new TypedValue((int)DxfCode.Int16, 8)};
             SelectionFilter filter = new SelectionFilter(filterlist);
             PromptSelectionOptions opts = new PromptSelectionOptions();

@@ -69,9 +69,9 @@ namespace AddContours
                     // duplicated the first surface in id order wins.
                     if (surface != null && surface.Name == Surfacename)
                     {
-                       // Returning from inside the using block disposes the transaction without
-                       // committing it, yet the caller goes on to use the returned object inside
-                       // its own outer transaction.
+                       // Committed open for write, so it stays open in the caller's transaction.
+                       surface.UpgradeOpen();
+                       tr.Commit();
                        return surface;
                     }
                 }

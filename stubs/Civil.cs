@@ -64,11 +64,13 @@ namespace Autodesk.Civil.DatabaseServices
 
         public void MinimizeFlatAreas(SurfaceMinimizeFlatAreaOptions options)
         {
+            AssertWriteEnabled();
             History.Add("MinimizeFlatAreas " + options.Text);
         }
 
         public void Rebuild()
         {
+            AssertWriteEnabled();
             History.Add("Rebuild");
         }
     }
@@ -79,6 +81,7 @@ namespace Autodesk.Civil.DatabaseServices
 
         public SurfaceOperationAddContour AddContours(ObjectIdCollection contours, double first, double second, double third, double fourth)
         {
+            Surface.AssertWriteEnabled();
             Surface.History.Add(string.Format(CultureInfo.InvariantCulture, "AddContours {0}: {1}, {2}, {3}, {4}", string.Join(" ", contours), first, second, third, fourth));
             return new SurfaceOperationAddContour();
         }

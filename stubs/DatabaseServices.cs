@@ -17,7 +17,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public enum DxfCode
     {
         Start = 0,
-        Int16 = 70
+        Int16 = 70,
+        Operator = -4
     }
 
     /// <summary>
@@ -25,7 +26,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     /// </summary>
     public struct ObjectId
     {
-        private readonly DBObject target;
+        internal readonly DBObject target;
         private readonly int number;
 
         internal ObjectId(DBObject target, int number)
@@ -34,7 +35,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             this.number = number;
         }
 
-        public DBObject GetObject(OpenMode mode) => target;
+        public DBObject GetObject(OpenMode mode) => Transaction.Top?.GetObject(this, mode) ?? target;
 
         public override string ToString() => number.ToString();
     }
@@ -63,6 +64,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public abstract class DBObject
     {
         public ObjectId ObjectId { get; internal set; }
+
+        internal bool IsWriteEnabled;
+
+        public void UpgradeOpen()
+        {
+            IsWriteEnabled = true;
+        }
+
+        internal void AssertWriteEnabled()
+        {
+            if (!IsWriteEnabled)
+            {
+                throw new InvalidOperationException("eNotOpenForWrite");
+            }
+        }
     }
 
     /// <summary>
@@ -99,22 +115,43 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class TransactionManager
     {
-        public Transaction StartTransaction() => new Transaction();
+        public Transaction StartTransaction() => Transaction.Top = new Transaction();
     }
 
     /// <summary>
-    /// Objects are read and changed in place: no open modes, no undo.
+    /// Objects change in place, with no undo; one stays open until the transaction that opened it
+    /// ends, or if that commits, the enclosing one.
     /// </summary>
     public class Transaction : IDisposable
     {
-        public DBObject GetObject(ObjectId id, OpenMode mode) => id.GetObject(mode);
+        internal static Transaction Top;
+        private readonly Transaction outer = Top;
+        private readonly List<DBObject> opened = new List<DBObject>();
+        private bool committed;
+
+        public DBObject GetObject(ObjectId id, OpenMode mode)
+        {
+            id.target.IsWriteEnabled = mode == OpenMode.ForWrite;
+            opened.Add(id.target);
+            return id.target;
+        }
 
         public void Commit()
         {
+            committed = true;
         }
 
         public void Dispose()
         {
+            Top = outer;
+            if (committed && outer != null)
+            {
+                outer.opened.AddRange(opened);
+            }
+            else
+            {
+                opened.ForEach(value => value.IsWriteEnabled = false);
+            }
         }
     }
 

@@ -45,8 +45,8 @@ namespace Autodesk.AutoCAD.EditorInput
         }
 
         /// <summary>
-        /// Reads one line of object ids and keeps each entity that passes every pair of the filter;
-        /// end of input cancels, and an empty pick is an error.
+        /// Reads one line of object ids and keeps each entity that passes every pair of the filter
+        /// (bitwise for the flag after an operator); end of input cancels, and an empty pick is an error.
         /// </summary>
         public PromptSelectionResult GetSelection(PromptSelectionOptions options, SelectionFilter filter)
         {
@@ -57,12 +57,13 @@ namespace Autodesk.AutoCAD.EditorInput
                 return new PromptSelectionResult { Status = PromptStatus.Cancel };
             }
             SelectionSet selectionSet = new SelectionSet();
+            bool bitwise = Array.Exists(filter.Values, pair => pair.TypeCode == (int)DxfCode.Operator);
             foreach (string word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
             {
                 int number;
                 Entity entity = int.TryParse(word, out number) && number >= 1 && number <= database.Objects.Count
                     ? database.Objects[number - 1] as Entity : null;
-                if (entity != null && Array.TrueForAll(filter.Values, pair => Passes(entity, pair))
+                if (entity != null && Array.TrueForAll(filter.Values, pair => Passes(entity, pair, bitwise))
                     && (options.AllowDuplicates || !selectionSet.Exists(picked => picked.ObjectId.Equals(entity.ObjectId))))
                 {
                     selectionSet.Add(new SelectedObject { ObjectId = entity.ObjectId });
@@ -75,13 +76,18 @@ namespace Autodesk.AutoCAD.EditorInput
             return new PromptSelectionResult { Status = PromptStatus.OK, Value = selectionSet };
         }
 
-        private static bool Passes(Entity entity, TypedValue pair)
+        private static bool Passes(Entity entity, TypedValue pair, bool bitwise)
         {
             if (pair.TypeCode == (int)DxfCode.Start)
             {
                 return entity.DxfName == (string)pair.Value;
             }
-            return pair.TypeCode == (int)DxfCode.Int16 && entity.Flags == Convert.ToInt16(pair.Value);
+            if (pair.TypeCode == (int)DxfCode.Operator)
+            {
+                return true;
+            }
+            short flags = Convert.ToInt16(pair.Value);
+            return bitwise ? (entity.Flags & flags) != 0 : entity.Flags == flags;
         }
     }
 

@@ -59,13 +59,13 @@ namespace AddContours.Tests
         }
 
         [Theory]
-        [InlineData("")]
-        [InlineData("eg\n4 5\n")]
-        public void CancelledOrUnknownNameChangesNoSurface(string input)
+        [InlineData("", "")]
+        [InlineData("eg\n4 5\n", "Surface eg not found!")]
+        public void CancelledOrUnknownNameChangesNoSurface(string input, string message)
         {
             OpenDrawing();
 
-            Run(input, () => new Commands().Start());
+            Assert.Contains(message, Run(input, () => new Commands().Start()));
 
             Assert.Empty(eg.History);
             Assert.Empty(fg.History);
