@@ -131,7 +131,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public DBObject GetObject(ObjectId id, OpenMode mode)
         {
-            id.target.IsWriteEnabled = mode == OpenMode.ForWrite;
+            id.target.IsWriteEnabled |= mode == OpenMode.ForWrite;
             opened.Add(id.target);
             return id.target;
         }
