@@ -58,14 +58,13 @@ namespace AddContours
                     return;
                 }
                 ObjectIdCollection polylines = Selection.Sset2dPolyline();
-                SurfaceOperationAddContour contouroption = null;
                 SurfaceMinimizeFlatAreaOptions flatareaOptions = new SurfaceMinimizeFlatAreaOptions(true, true, true, true);
 
                 try
                 {
                     // The four numbers go to AddContours in the order its signature expects; the
                     // meaning of each comes from that API, not from this code.
-                    contouroption = surface.ContoursDefinition.AddContours(polylines, 1.0, 100.0, 15.0, 4.444);
+                    surface.ContoursDefinition.AddContours(polylines, 1.0, 100.0, 15.0, 4.444);
                     surface.MinimizeFlatAreas(flatareaOptions);
                     surface.Rebuild();
                 }

@@ -19,8 +19,8 @@ namespace AddContours
         public static ObjectIdCollection Sset3dPolyline()
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
-            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            Database db = doc.Database;
+            Editor ed = doc.Editor;
             SelectionSet selectionSet = null;
             ObjectIdCollection objIds = null;
 
@@ -72,8 +72,8 @@ namespace AddContours
         public static ObjectIdCollection Sset2dPolyline()
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
-            Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            Database db = doc.Database;
+            Editor ed = doc.Editor;
             SelectionSet selectionSet = null;
             ObjectIdCollection objIds = null;
 

@@ -21,7 +21,6 @@ namespace AddContours
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Autodesk.Civil.ApplicationServices.CivilDocument civildoc = Autodesk.Civil.ApplicationServices.CivilApplication.ActiveDocument;
-            Database db = doc.Database;
             Editor ed = doc.Editor;
             // GetSurfaceIds returns the ids of every surface in the drawing, so the "as" cast
             // below filters them down to TIN surfaces.
@@ -53,7 +52,6 @@ namespace AddContours
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Autodesk.Civil.ApplicationServices.CivilDocument civildoc = Autodesk.Civil.ApplicationServices.CivilApplication.ActiveDocument;
-            Database db = doc.Database;
             Editor ed = doc.Editor;
             ObjectIdCollection surfaceIds = civildoc.GetSurfaceIds();
             // The warning is only a message; the loop then runs zero times and the method returns
