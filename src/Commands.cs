@@ -44,7 +44,7 @@ namespace AddContours
             surfacename = res.StringResult;
             // The typed text is read before the status check but used only after it, so a
             // cancelled prompt ends the command here.
-            if (res.Status != Autodesk.AutoCAD.EditorInput.PromptStatus.OK) return;
+            if (res.Status != PromptStatus.OK) return;
 
 
             using (Transaction tr = doc.TransactionManager.StartTransaction())

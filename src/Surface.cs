@@ -5,6 +5,7 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.Colors;
+using Autodesk.Civil.DatabaseServices;
 
 using CivilSurface = Autodesk.Civil.DatabaseServices.Surface;
 using AcAp = Autodesk.AutoCAD.ApplicationServices.Application;
@@ -34,7 +35,7 @@ namespace AddContours
                 {
                     foreach (ObjectId surfaceId in surfaceIds)
                     {
-                        Autodesk.Civil.DatabaseServices.TinSurface surface = surfaceId.GetObject(OpenMode.ForRead) as Autodesk.Civil.DatabaseServices.TinSurface;
+                        TinSurface surface = surfaceId.GetObject(OpenMode.ForRead) as TinSurface;
                         if (surface != null)
                             surfaces.Add(surface.Name);
                     }
@@ -48,7 +49,7 @@ namespace AddContours
             return surfaces;
         }
 
-        public static Autodesk.Civil.DatabaseServices.TinSurface GetSurfaceObject(string Surfacename)
+        public static TinSurface GetSurfaceObject(string Surfacename)
         {
             Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Autodesk.Civil.ApplicationServices.CivilDocument civildoc = Autodesk.Civil.ApplicationServices.CivilApplication.ActiveDocument;
@@ -62,7 +63,7 @@ namespace AddContours
             {
                 foreach (ObjectId surfaceId in surfaceIds)
                 {
-                    Autodesk.Civil.DatabaseServices.TinSurface surface = surfaceId.GetObject(OpenMode.ForRead) as Autodesk.Civil.DatabaseServices.TinSurface;
+                    TinSurface surface = surfaceId.GetObject(OpenMode.ForRead) as TinSurface;
                     // The name comparison is exact and case-sensitive, and when names are
                     // duplicated the first surface in id order wins.
                     if (surface != null && surface.Name == Surfacename)
