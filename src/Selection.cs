@@ -54,7 +54,7 @@ namespace AddContours
                         if (sObject != null)
                         {
                             // Each id is opened only to confirm it is an Entity, and the
-                            // transaction is never committed, which fine because nothing is
+                            // transaction is never committed, which is fine because nothing is
                             // modified.
                             Entity ent = tr.GetObject(sObject.ObjectId, OpenMode.ForRead) as Entity;
                             if (ent != null)
